@@ -92,4 +92,49 @@ namespace Pritatro.CommonTool.DL
 
     }
 
+    /// <summary>
+    /// Records a change of a field's value: true applies newValue, false restores oldValue.
+    /// </summary>
+    internal class ValueCommand<T> : Command
+    {
+        private DLField<T> field;
+        private T oldValue, newValue;
+        public ValueCommand(DLField<T> field, T oldValue, T newValue)
+            : base(field)
+        {
+            this.field = field;
+            this.oldValue = oldValue;
+            this.newValue = newValue;
+        }
+
+        public override void Execute(bool flag)
+        {
+            if (flag)
+            {
+                field.ValueAccordingConstraint = newValue;
+            }
+            else
+            {
+                field.ValueAccordingConstraint = oldValue;
+            }
+
+            base.OutPutCommandName();
+        }
+
+        public override ModifyInfo GetModifyInfo(bool flag)
+        {
+            ModifyInfo retVal = new ModifyInfo();
+            retVal.Path = targetObject.FullName;
+            if (flag)
+            {
+                retVal.Operation = string.Format("Value:{0}", newValue);
+            }
+            else
+            {
+                retVal.Operation = string.Format("Value:{0}", oldValue);
+            }
+            return retVal;
+        }
+    }
+
 }

@@ -390,6 +390,10 @@ internal class DLListField : DLField<int> , IListField
                 }
 
             }
+            else
+            {
+                return true;
+            }
             return false;
         }
     }

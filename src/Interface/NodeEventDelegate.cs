@@ -1,0 +1,4 @@
+namespace Pritatro.CommonTool.DL.Interface
+{
+    public delegate void NodeEventDelegate(INode node);
+}
