@@ -174,7 +174,7 @@ namespace Pritatro.CommonTool.DL
         public void ExportSturctureToXml(string filename,Encoding encoding)
         {
             XmlExporter xe = new XmlExporter();
-            xe.Export(filename,this);
+            xe.Export(filename,this,encoding);
         }
 
         public void CreateDefaultAccordintStructure()

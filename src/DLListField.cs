@@ -171,7 +171,7 @@ internal class DLListField : DLField<int> , IListField
                 bool equal = false;
                 string[] chs = this.Choices;
                 string[] all = this.AllChoices;
-                if(chs.Length == all.Length)
+                if(null != chs && chs.Length == all.Length)
                 {
                     if(null != this.allChoices
                         && this.allChoices.Length > 0
@@ -218,7 +218,7 @@ internal class DLListField : DLField<int> , IListField
                 }
 
                 string[] chs = this.Choices;
-                if (value < chs.Length)
+                if (null != chs && value < chs.Length)
                 {
                     bool equal = false;
                     string[] all = this.AllChoices;
@@ -339,8 +339,8 @@ internal class DLListField : DLField<int> , IListField
                 if (field is DLListField)
                 {
                     DLListField list = field as DLListField;
-                    string[] tmpCho = this.Choices;
-                    string[] arrCho = list.Choices;
+                    string[] tmpCho = this.Choices ?? new string[0];
+                    string[] arrCho = list.Choices ?? new string[0];
                     string value = list.StrValue;
                     bool doubleEquals = true;
                     if (tmpCho.Length == arrCho.Length)

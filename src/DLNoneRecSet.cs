@@ -242,9 +242,11 @@ namespace Pritatro.CommonTool.DL
         }
         internal void OverWriteExistingChildren(DLNode des)
         {
+            DLNoneRecSet set = des as DLNoneRecSet;
             foreach (KeyValuePair<string, DLNode> node in this.childrenMap)
             {
-                des.AddChild(node.Value);
+                set.ChildrenMap[node.Key] = node.Value;
+                node.Value.Parent = set;
             }
         }
         #endregion

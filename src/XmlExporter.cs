@@ -1,3 +1,4 @@
+using System.Text;
 using System.Xml;
 using Pritatro.CommonTool.DL.Interface;
 
@@ -6,14 +7,16 @@ namespace Pritatro.CommonTool.DL
     /// <summary>
     /// Writes the document's structure as nested XML from the root: one element a node, named by
     /// its class, with its Name and Label. A list field adds a Choice element for each of its
-    /// AllChoices, and a record set writes its template, not its records.
+    /// AllChoices, and a record set writes its template, not its records. The file is written in
+    /// the encoding given.
     /// </summary>
     internal class XmlExporter
     {
-        public void Export(string filename, DLDocument document)
+        public void Export(string filename, DLDocument document, Encoding encoding)
         {
             XmlWriterSettings settings = new XmlWriterSettings();
             settings.Indent = true;
+            settings.Encoding = encoding;
             using (XmlWriter writer = XmlWriter.Create(filename, settings))
             {
                 this.WriteNode(writer, document.rootNode);

@@ -50,6 +50,15 @@ namespace Pritatro.CommonTool.DL.Tests
             radio.Power.SelChoice = "Mid";
             Assert.Equal(-1, radio.Power.Index);
             Assert.False(radio.Power.ValidateConsInternal(radio.Power));
+
+            // A Choices constraint that gives no list leaves nothing to select.
+            radio.Power.ConChoices = node => null;
+            Assert.Equal(-1, radio.Power.Index);
+            Assert.False(radio.Power.ValidateConsInternal(radio.Power));
+            radio.Power.Index = 1;
+            Assert.Equal(1, radio.Power.AbsIndex);
+            radio.Band.AbsIndex = 1;
+            Assert.False(radio.Power.Copy(radio.Band));
         }
 
         [Fact]

@@ -54,6 +54,8 @@ namespace Pritatro.CommonTool.DL.Tests
             string file = Path.GetTempFileName();
             radio.Doc.ExportSturctureToXml(file, Encoding.UTF8);
             XElement root = XElement.Load(file);
+            radio.Doc.ExportSturctureToXml(file, Encoding.Unicode);
+            Assert.Equal(Encoding.Unicode.GetPreamble(), File.ReadAllBytes(file).Take(2));
             File.Delete(file);
 
             Assert.Equal("RootNode", root.Name.LocalName);
@@ -104,6 +106,15 @@ namespace Pritatro.CommonTool.DL.Tests
             Assert.Equal("Basic.Band", copyBand.FullName);
             copyBand.AbsIndex = 1;
             Assert.Equal(0, radio.Band.AbsIndex);
+
+            // Storing back replaces the children of the same name.
+            DLNoneRecSet temp = new DLNoneRecSet("Temp", "Temp");
+            DLListField band = new DLListField("Band", "Band", true, true, 1, new string[] { "VHF", "UHF" });
+            temp.AddChild(band);
+            temp.StorBackTo(radio.Basic);
+            Assert.Same(band, radio.Basic["Band"]);
+            Assert.Same(radio.Power, radio.Basic["Power"]);
+            Assert.Equal("Root.Basic.Band", band.FullName);
         }
 
         [Fact]
