@@ -100,7 +100,7 @@ namespace Pritatro.CommonTool.DL
             }
             catch (Exception ex)
             {
-                CMT.Utility.LogManager.GetLogger("DL_Logger").Error("Check constraint error when loading", ex);
+                LogManager.GetLogger("DL_Logger").Error("Check constraint error when loading", ex);
             }
             finally
             {
@@ -225,7 +225,7 @@ namespace Pritatro.CommonTool.DL
             object obj = null;
             if (io)
             {
-                obj = data as object;
+                obj = data;
                 this.IOCodePlugData(key, ref obj, io);
             }
             else

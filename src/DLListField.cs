@@ -149,8 +149,7 @@ internal class DLListField : DLField<int> , IListField
             set
             {
                 string[] allCha = this.AllChoices;
-                int tmp = DLListField.FindStringIdx(value, allCha);
-                this.AbsIndex = tmp;
+                this.AbsIndex = DLListField.FindStringIdx(value, allCha);
             }
         }
         /// <summary>

@@ -214,12 +214,11 @@ namespace Pritatro.CommonTool.DL
         {
             foreach (ISet c in list)
             {
-                DLNoneRecSet tmpNode = c as DLNoneRecSet;
-                tmpNode.CopyChildrenTo(this);
+                (c as DLNoneRecSet).CopyChildrenTo(this);
             }
         }
 
-        internal void StorBackTo(Pritatro.CommonTool.DL.Interface.ISet des)
+        internal void StorBackTo(ISet des)
         {
             this.OverWriteExistingChildren(des as DLNode);
         }
@@ -263,8 +262,7 @@ namespace Pritatro.CommonTool.DL
                 {
                     return null;
                 }
-                IField field = this.childrenMap[key] as IField;
-                return field;
+                return this.childrenMap[key] as IField;
             }
         }
 

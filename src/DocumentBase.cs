@@ -307,10 +307,9 @@ namespace Pritatro.CommonTool.DL
         /// <summary>
         /// Returned as a copy, oldest entry first.
         /// </summary>
-        public List<Pritatro.CommonTool.DL.Interface.ModifyInfo> GetModifyLog()
+        public List<ModifyInfo> GetModifyLog()
         {
-            List<Pritatro.CommonTool.DL.Interface.ModifyInfo> ml =
-                new List<Pritatro.CommonTool.DL.Interface.ModifyInfo>();
+            List<ModifyInfo> ml = new List<ModifyInfo>();
             ml.AddRange(log);
             return ml;
         }
@@ -368,7 +367,6 @@ namespace Pritatro.CommonTool.DL
         {
             if (this.undoStack.Count > 0)
             {
-                IList<Command> cmdList = new List<Command>();
                 ulong cmdFlag = this.undoStack.Peek().CmdFlag;
                 while (this.undoStack.Count > 0)
                 {
@@ -380,7 +378,6 @@ namespace Pritatro.CommonTool.DL
                     //Executing the command
                     this.Execute(cmd, false);
                     this.redoStack.Push(this.undoStack.Pop());
-                    cmdList.Add(cmd);
                 }
                 this.ModifyFlag--;
             }
@@ -394,7 +391,6 @@ namespace Pritatro.CommonTool.DL
         {
             if (this.redoStack.Count > 0)
             {
-                IList<Command> cmdList = new List<Command>();
                 ulong cmdFlag = this.redoStack.Peek().CmdFlag;
                 while (this.redoStack.Count > 0)
                 {
@@ -407,7 +403,6 @@ namespace Pritatro.CommonTool.DL
                     this.Execute(cmd, true);
 
                     this.undoStack.Push(this.redoStack.Pop());
-                    cmdList.Add(cmd);
                 }
                 this.ModifyFlag++;
             }

@@ -1,3 +1,5 @@
+using Pritatro.CommonTool.DL.Interface;
+
 namespace Pritatro.CommonTool.DL
 {
     /// <summary>
@@ -39,9 +41,9 @@ namespace Pritatro.CommonTool.DL
         }
 
 
-        public override Pritatro.CommonTool.DL.Interface.ModifyInfo GetModifyInfo(bool flag)
+        public override ModifyInfo GetModifyInfo(bool flag)
         {
-            Pritatro.CommonTool.DL.Interface.ModifyInfo mInfo = new Pritatro.CommonTool.DL.Interface.ModifyInfo();
+            ModifyInfo mInfo = new ModifyInfo();
             mInfo.Path = recSet.FullName;
             if (flag)
             {
