@@ -92,17 +92,17 @@ internal class DLListField : DLField<int> , IListField
         {
             if (allChoices == null)
                 return -1;
-            int tmp = -1;
+            int index = -1;
             for (int i = 0; i < allChoices.Length; i++)
             {
                 if (allChoices[i] == value)
                 {
-                    tmp = i;
+                    index = i;
                     break;
                 }
             }
            
-            return tmp;
+            return index;
         }
 
         public int AbsIndex
@@ -153,10 +153,9 @@ internal class DLListField : DLField<int> , IListField
             }
         }
         /// <summary>
-        /// Here "equal" becomes true when Choices differs from AllChoices in length or order. In
-        /// that case the selected string is looked up in Choices. For example, with AllChoices
-        /// {A,B,C}, Choices {A,C} and AbsIndex 2, Index is 1. A selection missing from Choices
-        /// gives -1.
+        /// When Choices differs from AllChoices in length or order, the selected string is looked
+        /// up in Choices. For example, with AllChoices {A,B,C}, Choices {A,C} and AbsIndex 2,
+        /// Index is 1. A selection missing from Choices gives -1.
         /// </summary>
         public int Index
         {
@@ -167,7 +166,7 @@ internal class DLListField : DLField<int> , IListField
                     return this.AbsIndex;
                 }
 
-                bool equal = false;
+                bool differs = false;
                 string[] chs = this.Choices;
                 string[] all = this.AllChoices;
                 if(null != chs && chs.Length == all.Length)
@@ -180,7 +179,7 @@ internal class DLListField : DLField<int> , IListField
                         {
                             if(chs[i] != all[i])
                             {
-                                equal = true;
+                                differs = true;
                                 break;
                             }
                         }
@@ -188,10 +187,10 @@ internal class DLListField : DLField<int> , IListField
                 }
                 else
                 {
-                    equal = true;
+                    differs = true;
                 }
 
-                if(false == equal)
+                if(false == differs)
                 {
                     return this.AbsIndex;
                 }
@@ -219,7 +218,7 @@ internal class DLListField : DLField<int> , IListField
                 string[] chs = this.Choices;
                 if (null != chs && value < chs.Length)
                 {
-                    bool equal = false;
+                    bool differs = false;
                     string[] all = this.AllChoices;
                     if (chs.Length == all.Length)
                     {
@@ -231,7 +230,7 @@ internal class DLListField : DLField<int> , IListField
                             {
                                 if (chs[i] != all[i])
                                 {
-                                    equal = true;
+                                    differs = true;
                                     break;
                                 }
                             }
@@ -239,10 +238,10 @@ internal class DLListField : DLField<int> , IListField
                     }
                     else
                     {
-                        equal = true;
+                        differs = true;
                     }
 
-                    this.AbsIndex = equal ? DLListField.FindStringIdx(chs[value], this.AllChoices) : value;
+                    this.AbsIndex = differs ? DLListField.FindStringIdx(chs[value], this.AllChoices) : value;
                 }
                 else
                 {
@@ -338,43 +337,43 @@ internal class DLListField : DLField<int> , IListField
                 if (field is DLListField)
                 {
                     DLListField list = field as DLListField;
-                    string[] tmpCho = this.Choices ?? new string[0];
-                    string[] arrCho = list.Choices ?? new string[0];
+                    string[] ownChoices = this.Choices ?? new string[0];
+                    string[] otherChoices = list.Choices ?? new string[0];
                     string value = list.StrValue;
-                    bool doubleEquals = true;
-                    if (tmpCho.Length == arrCho.Length)
+                    bool sameChoices = true;
+                    if (ownChoices.Length == otherChoices.Length)
                     {
-                        for (int i = 0; i < arrCho.Length; i++)
+                        for (int i = 0; i < otherChoices.Length; i++)
                         {
-                            if (tmpCho[i] != arrCho[i])
+                            if (ownChoices[i] != otherChoices[i])
                             {
-                                doubleEquals = false;
+                                sameChoices = false;
                                 break;
                             }
                         }
-                        if (doubleEquals)
+                        if (sameChoices)
                         {
                             this.Index = list.Index;
                             return true;
                         }
                     }
-                    // NumberOfFiguring starts at -1, so it counts only the matches after the
+                    // extraMatches starts at -1, so it counts only the matches after the
                     // first; above 0 means the string is duplicated.
-                    int NumberOfFiguring = -1, position = -1;
-                    for (int i = 0; i < tmpCho.Length; i++)
+                    int extraMatches = -1, position = -1;
+                    for (int i = 0; i < ownChoices.Length; i++)
                     {
-                        if (tmpCho[i] == value)
+                        if (ownChoices[i] == value)
                         {
                             if (-1 == position)
                             {
                                 position = i;
                             }
-                            NumberOfFiguring++;
+                            extraMatches++;
                         }
                     }
                     if (-1 != position)
                     {
-                        if (NumberOfFiguring > 0)
+                        if (extraMatches > 0)
                         {
                             CMT.Utility.LogManager.GetLogger("DL_Logger").Error(
                                 "Multiple options with this value [{0}] exist for the filed [{1}].",
